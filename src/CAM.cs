@@ -1,0 +1,165 @@
+using System;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.Windows.Forms;
+using TouchlessLib;
+namespace FORMS
+{
+	public class CAM:Form
+	{
+
+		private TouchlessMgr mg=new TouchlessMgr();
+
+		private ComboBox cb=new ComboBox();
+		
+		private PictureBox pics=new PictureBox();
+
+		private PictureBox pre=new PictureBox();
+
+		public CAM()
+		{
+			try
+			{
+				this.Text="SpecMedia(Camera)";
+				Bitmap bitmap=new Bitmap(Image.FromFile("app.ico"));
+				IntPtr Hicon=bitmap.GetHicon();
+				this.Icon=Icon.FromHandle(Hicon);
+				Size size=new Size();
+				size.Height=600;
+				size.Width=1100;
+				// Equal minimum and maximum sizes keep the window fixed at 1100 by 600.
+				this.MaximumSize=size;
+				this.MinimumSize=size;
+				pics.Location=new Point(155,0);
+				pics.Width=390;
+				pics.Height=470;
+				pre.Location=new Point(600,0);
+				pre.Width=400;
+				pre.Height=470;
+				pre.Image=Image.FromFile("pre.jpg");
+				Button b=new Button();
+				b.Location=new Point(10,500);
+				b.Height=20;
+				b.Text="CAPTURE";
+				b.Width=100;
+				b.Click+=new EventHandler(CAPTURE);
+				Button n=new Button();
+				n.Location=new Point(850,500);
+				n.Height=20;
+				n.Text="SAVE";
+				n.Width=100;
+				n.Click+=new EventHandler(SAVE);
+				cb.Location=new Point(0,0);
+				cb.Width=150;
+				cb.Height=100;
+				foreach(Camera c in mg.Cameras)
+				{
+					cb.Items.Add(c);
+				}
+				cb.SelectedIndexChanged+=new EventHandler(CAMERA);
+				this.Controls.Add(pics);
+				this.Controls.Add(pre);
+				this.Controls.Add(b);
+				this.Controls.Add(n);
+				this.Controls.Add(cb);
+				try
+				{
+					// With no cameras listed this throws and is ignored, so the form opens with
+					// nothing selected.
+					cb.SelectedIndex=0;
+				}
+				catch (Exception)
+				{
+				}
+			}
+			catch (Exception)
+			{
+			}
+		}
+
+		public void CAMERA(object s, EventArgs a)
+		{
+			try
+			{
+				// Selecting a camera hands it to the manager; the width and height below are set
+				// only after that, on the camera now current.
+				mg.CurrentCamera=(Camera)cb.SelectedItem;
+				mg.CurrentCamera.CaptureWidth=400;
+				mg.CurrentCamera.CaptureHeight=500;
+				// The handler is added on every selection, so choosing the same camera again
+				// attaches DET a second time.
+				mg.CurrentCamera.OnImageCaptured+=new EventHandler<CameraEventArgs>(DET);
+			}
+			catch(Exception)
+			{
+			}
+		}
+
+		public void DET(object s, CameraEventArgs a)
+		{
+			try
+			{
+				// Runs once per captured frame and replaces the live picture with the newest
+				// image.
+				pics.Image=(Image)mg.CurrentCamera.GetCurrentImage(); 
+			}
+			catch(Exception)
+			{
+			}
+		}
+
+		public void CAPTURE(object s, EventArgs a)
+		{
+			try
+			{
+				pre.Image=(Image)mg.CurrentCamera.GetCurrentImage(); 
+			}
+			catch(Exception)
+			{
+			}
+		}
+
+		public void SAVE(object s, EventArgs a)
+		{
+			try
+			{
+				Bitmap bmp1=(Bitmap)pre.Image;
+				SaveFileDialog as_save=new SaveFileDialog();
+				as_save.Filter="Png Format |*.png; | Jpg Format |*.jpg;";
+				as_save.ShowDialog();
+				// An empty file name means the dialog was cancelled, and nothing is written.
+				if(as_save.FileName !="")
+				{
+					System.IO.FileStream fs=(System.IO.FileStream) as_save.OpenFile();
+					// FilterIndex is one-based, so 1 is the PNG entry; any other index saves as
+					// JPEG.
+					if(as_save.FilterIndex==1)
+					{
+						bmp1.Save(fs, ImageFormat.Png);
+					}
+					else
+					{
+						bmp1.Save(fs, ImageFormat.Jpeg);
+					}
+					fs.Close();
+				}
+			}
+			catch(Exception)
+			{
+			}
+		}
+
+
+		[STAThread]
+		public static void Main(string[] args)
+		{
+			try
+			{
+				Application.Run(new CAM());	
+			}
+			catch(Exception)
+			{
+			}
+		}
+	}
+} 
