@@ -21,9 +21,12 @@ namespace FORMS
 			try
 			{
 				this.Text="SpecMedia(Camera)";
-				Bitmap bitmap=new Bitmap(Image.FromFile("app.ico"));
-				IntPtr Hicon=bitmap.GetHicon();
-				this.Icon=Icon.FromHandle(Hicon);
+				if(System.IO.File.Exists("app.ico"))
+				{
+					Bitmap bitmap=new Bitmap(Image.FromFile("app.ico"));
+					IntPtr Hicon=bitmap.GetHicon();
+					this.Icon=Icon.FromHandle(Hicon);
+				}
 				Size size=new Size();
 				size.Height=600;
 				size.Width=1100;
@@ -36,7 +39,10 @@ namespace FORMS
 				pre.Location=new Point(600,0);
 				pre.Width=400;
 				pre.Height=470;
-				pre.Image=Image.FromFile("pre.jpg");
+				if(System.IO.File.Exists("pre.jpg"))
+				{
+					pre.Image=Image.FromFile("pre.jpg");
+				}
 				Button b=new Button();
 				b.Location=new Point(10,500);
 				b.Height=20;
@@ -144,8 +150,9 @@ namespace FORMS
 					fs.Close();
 				}
 			}
-			catch(Exception)
+			catch(Exception e)
 			{
+				MessageBox.Show(e.Message);
 			}
 		}
 

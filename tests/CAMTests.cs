@@ -25,13 +25,18 @@ namespace FORMS.Tests
 			return null;
 		}
 
-		private static void Save(CAM cam, int type, string path)
+		private static bool Save(CAM cam, int type, string path)
 		{
+			int ticks=0;
 			System.Windows.Forms.Timer timer=new System.Windows.Forms.Timer();
 			timer.Tick+=(s,a)=>
 			{
-				timer.Stop();
 				Form dialog=Application.OpenForms[Application.OpenForms.Count-1];
+				if(ticks++>0)
+				{
+					dialog.Close();
+					return;
+				}
 				if(path==null)
 				{
 					dialog.CancelButton.PerformClick();
@@ -43,6 +48,8 @@ namespace FORMS.Tests
 			};
 			timer.Start();
 			cam.SAVE(null,null);
+			timer.Stop();
+			return ticks>1;
 		}
 
 		[Fact]
@@ -53,6 +60,11 @@ namespace FORMS.Tests
 			ComboBox list=(ComboBox)cam.Controls[4];
 			Assert.Equal("blue red",string.Join(" ",list.Items.Cast<object>()));
 			Assert.Equal(0,list.SelectedIndex);
+			string home=Environment.CurrentDirectory;
+			Environment.CurrentDirectory=Path.GetTempPath();
+			cam=new CAM();
+			Environment.CurrentDirectory=home;
+			Assert.Equal(5,cam.Controls.Count);
 		}
 
 		[Fact]
@@ -78,10 +90,12 @@ namespace FORMS.Tests
 			string folder=Path.Combine(Path.GetTempPath(),Guid.NewGuid().ToString());
 			Directory.CreateDirectory(folder);
 			CAM cam=new CAM();
-			Save(cam,1,Path.Combine(folder,"a.png"));
+			Assert.False(Save(cam,1,Path.Combine(folder,"a.png")));
 			Save(cam,2,Path.Combine(folder,"b.jpg"));
 			Save(cam,1,null);
 			Assert.Equal(2,Directory.GetFiles(folder).Length);
+			((PictureBox)cam.Controls[1]).Image=null;
+			Assert.True(Save(cam,1,Path.Combine(folder,"c.png")));
 			Assert.Equal(ImageFormat.Png,Image.FromFile(Path.Combine(folder,"a.png")).RawFormat);
 			Assert.Equal(ImageFormat.Jpeg,Image.FromFile(Path.Combine(folder,"b.jpg")).RawFormat);
 		}
