@@ -43,18 +43,18 @@ namespace FORMS
 				{
 					pre.Image=Image.FromFile("pre.jpg");
 				}
-				Button b=new Button();
-				b.Location=new Point(10,500);
-				b.Height=20;
-				b.Text="CAPTURE";
-				b.Width=100;
-				b.Click+=new EventHandler(CAPTURE);
-				Button n=new Button();
-				n.Location=new Point(850,500);
-				n.Height=20;
-				n.Text="SAVE";
-				n.Width=100;
-				n.Click+=new EventHandler(SAVE);
+				Button capture=new Button();
+				capture.Location=new Point(10,500);
+				capture.Height=20;
+				capture.Text="CAPTURE";
+				capture.Width=100;
+				capture.Click+=new EventHandler(CAPTURE);
+				Button save=new Button();
+				save.Location=new Point(850,500);
+				save.Height=20;
+				save.Text="SAVE";
+				save.Width=100;
+				save.Click+=new EventHandler(SAVE);
 				cb.Location=new Point(0,0);
 				cb.Width=150;
 				cb.Height=100;
@@ -65,8 +65,8 @@ namespace FORMS
 				cb.SelectedIndexChanged+=new EventHandler(CAMERA);
 				this.Controls.Add(pics);
 				this.Controls.Add(pre);
-				this.Controls.Add(b);
-				this.Controls.Add(n);
+				this.Controls.Add(capture);
+				this.Controls.Add(save);
 				this.Controls.Add(cb);
 				try
 				{
@@ -93,15 +93,15 @@ namespace FORMS
 				mg.CurrentCamera.CaptureWidth=400;
 				mg.CurrentCamera.CaptureHeight=500;
 				// The handler is added on every selection, so choosing the same camera again
-				// attaches DET a second time.
-				mg.CurrentCamera.OnImageCaptured+=new EventHandler<CameraEventArgs>(DET);
+				// attaches FRAME a second time.
+				mg.CurrentCamera.OnImageCaptured+=new EventHandler<CameraEventArgs>(FRAME);
 			}
 			catch(Exception)
 			{
 			}
 		}
 
-		public void DET(object s, CameraEventArgs a)
+		public void FRAME(object s, CameraEventArgs a)
 		{
 			try
 			{
