@@ -24,8 +24,7 @@ namespace FORMS
 				if(System.IO.File.Exists("app.ico"))
 				{
 					Bitmap bitmap=new Bitmap(Image.FromFile("app.ico"));
-					IntPtr Hicon=bitmap.GetHicon();
-					this.Icon=Icon.FromHandle(Hicon);
+					this.Icon=Icon.FromHandle(bitmap.GetHicon());
 				}
 				Size size=new Size();
 				size.Height=600;
@@ -107,7 +106,7 @@ namespace FORMS
 			{
 				// Runs once per captured frame and replaces the live picture with the newest
 				// image.
-				pics.Image=(Image)mg.CurrentCamera.GetCurrentImage(); 
+				pics.Image=mg.CurrentCamera.GetCurrentImage(); 
 			}
 			catch(Exception)
 			{
@@ -118,7 +117,7 @@ namespace FORMS
 		{
 			try
 			{
-				pre.Image=(Image)mg.CurrentCamera.GetCurrentImage(); 
+				pre.Image=mg.CurrentCamera.GetCurrentImage(); 
 			}
 			catch(Exception)
 			{
@@ -129,23 +128,22 @@ namespace FORMS
 		{
 			try
 			{
-				Bitmap bmp1=(Bitmap)pre.Image;
 				SaveFileDialog as_save=new SaveFileDialog();
 				as_save.Filter="Png Format |*.png; | Jpg Format |*.jpg;";
 				as_save.ShowDialog();
 				// An empty file name means the dialog was cancelled, and nothing is written.
 				if(as_save.FileName !="")
 				{
-					System.IO.FileStream fs=(System.IO.FileStream) as_save.OpenFile();
+					System.IO.Stream fs=as_save.OpenFile();
 					// FilterIndex is one-based, so 1 is the PNG entry; any other index saves as
 					// JPEG.
 					if(as_save.FilterIndex==1)
 					{
-						bmp1.Save(fs, ImageFormat.Png);
+						pre.Image.Save(fs, ImageFormat.Png);
 					}
 					else
 					{
-						bmp1.Save(fs, ImageFormat.Jpeg);
+						pre.Image.Save(fs, ImageFormat.Jpeg);
 					}
 					fs.Close();
 				}
